@@ -291,7 +291,7 @@ public class BasketGUI_Solve : GUIBase<BasketGameHandler>
     public void RemoveButton(BasketButton button)
     {
         // remove button from queue
-        handler.SolvedEntities.Remove(button.entity);
+        handler.SolvedEntities.RemoveAt(solveButtons.IndexOf(button));
         solveButtons.Remove(button);
         Destroy(button.gameObject);
         RepositionButtons();

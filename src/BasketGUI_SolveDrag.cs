@@ -122,6 +122,7 @@ public class BasketGUI_SolveDrag : BasketGUI_Solve
             UpdateButtonFromEntity(button, null);
             handler.SolvedEntities[index] = null;
         }
+        UpdateStateText();
     }
 
     protected override void UpdateStateText()

@@ -298,7 +298,8 @@ public class BasketGameHandler : GameHandlerBase
     private Dictionary<BasketEntity, int> CollectEntities(List<BasketEntity> list)
     {
         var result = new Dictionary<BasketEntity, int>();
-        foreach (var item in list)
+        // empty drag slots (null) hold no type
+        foreach (var item in list.Where(x => x != null))
         {
             if (result.ContainsKey(item))
             {

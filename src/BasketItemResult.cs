@@ -1,0 +1,7 @@
+namespace Beldator.PlayIt
+{
+public enum BasketItemResult
+{
+    Empty, CorrectPlace, CorrectType, Wrong
+}
+}

@@ -1,0 +1,4 @@
+namespace Beldator.PlayIt
+{
+public delegate void EmptyEvent();
+}

@@ -1,0 +1,7 @@
+namespace Beldator.PlayIt
+{
+public enum LocalizationType
+{
+    GER, ENG
+}
+}

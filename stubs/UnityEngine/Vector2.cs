@@ -1,0 +1,25 @@
+// Stand-in for the Unity engine's UnityEngine.Vector2: only what this project calls.
+namespace UnityEngine
+{
+public struct Vector2
+{
+    public float x;
+    public float y;
+
+    public Vector2(float x, float y)
+    {
+        this.x = x;
+        this.y = y;
+    }
+
+    public static implicit operator Vector3(Vector2 v)
+    {
+        return new Vector3(v.x, v.y, 0);
+    }
+
+    public static implicit operator Vector2(Vector3 v)
+    {
+        return new Vector2(v.x, v.y);
+    }
+}
+}
