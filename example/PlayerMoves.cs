@@ -36,16 +36,16 @@ public static class PlayerMoves
     /// </summary>
     private static GameObject Find(string name)
     {
-        Transform panel = ExampleScene.solveGui.panelEntities;
+        Transform queue = ExampleScene.solveGui.panelQueue;
         if (int.TryParse(name, out int number))
         {
-            panel = ExampleScene.solveGui.panelQueue;
+            return number >= 1 && number <= queue.childCount ? queue.GetChild(number - 1).gameObject : null;
         }
+        Transform panel = ExampleScene.solveGui.panelEntities;
         for (int i = 0; i < panel.childCount; i++)
         {
             GameObject button = panel.GetChild(i).gameObject;
-            string title = button.GetComponentInChildren<Text>().text;
-            if (button.activeInHierarchy && (i + 1 == number || string.Equals(title, name, StringComparison.OrdinalIgnoreCase)))
+            if (button.activeInHierarchy && string.Equals(button.GetComponentInChildren<Text>().text, name, StringComparison.OrdinalIgnoreCase))
             {
                 return button;
             }

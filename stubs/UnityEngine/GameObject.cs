@@ -64,13 +64,9 @@ public sealed class GameObject : Object
     public T GetComponentInChildren<T>()
     {
         T found = GetComponent<T>();
-        foreach (var child in transform.children)
+        for (int i = 0; found == null && i < transform.childCount; i++)
         {
-            if (found != null)
-            {
-                break;
-            }
-            found = child.gameObject.GetComponentInChildren<T>();
+            found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
         }
         return found;
     }

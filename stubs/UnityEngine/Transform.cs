@@ -12,12 +12,7 @@ public class Transform : Component
 
     internal readonly List<Transform> children = new List<Transform>();
 
-    private Transform parentTransform;
-
-    public Transform parent
-    {
-        get { return parentTransform; }
-    }
+    public Transform parent { get; private set; }
 
     /// <summary>
     /// The parent's position plus localPosition.
@@ -49,9 +44,9 @@ public class Transform : Component
     public void SetParent(Transform newParent, bool worldPositionStays = true)
     {
         Vector3 world = position;
-        parentTransform?.children.Remove(this);
-        parentTransform = newParent;
-        parentTransform?.children.Add(this);
+        parent?.children.Remove(this);
+        parent = newParent;
+        parent?.children.Add(this);
         if (worldPositionStays)
         {
             position = world;

@@ -30,10 +30,5 @@ public struct Vector3
     {
         return new Vector3(v.x * factor, v.y * factor, v.z * factor);
     }
-
-    public override string ToString()
-    {
-        return "(" + x + ", " + y + ", " + z + ")";
-    }
 }
 }
