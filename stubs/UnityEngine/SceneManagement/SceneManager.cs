@@ -23,7 +23,7 @@ public static class SceneManager
     /// </summary>
     public static void LoadScene(int buildIndex)
     {
-        foreach (var gameObject in GameObject.all.ToList())
+        foreach (var gameObject in GameObject.all.Where(go => go.transform.parent == null).ToList())
         {
             Object.Destroy(gameObject);
         }
