@@ -49,8 +49,8 @@ public class BasketGenerator : GeneratorBase<BasketGameHandler, BasketEntity>
         for (int i = 0; i < handler.NumEntities; i++)
         {
             int index = randomizer.Next(0, genPrefabs.Count);
-            // since entities are in same local coordinate system like generator, we can just instantiate at generator pos
-            var ent = Instantiate(genPrefabs[index], transform.position + genPrefabs[index].transform.localPosition, Quaternion.identity);
+            // since entities are in same local coordinate system like generator, they keep the prefab's local position once parented below
+            var ent = Instantiate(genPrefabs[index], genPrefabs[index].transform.localPosition, Quaternion.identity);
             ent.onThresholdReached += handler.StepGame;
             // optionally adapt speed (fast/normal mode)
             ent.moveSpeed *= handler.SpeedMult;

@@ -47,6 +47,10 @@ public class SceneTests
     public void PassPhase_CountsItemsPastTheThresholdAndHidesItsGui()
     {
         ExampleScene.Load(false, Goal.CountOrPlace);
+        // items spawn at their template's place inside the generator, wherever it stands
+        ExampleScene.generator.transform.localPosition = new Vector3(100, 0, 0);
+        var spawnedAt = new List<float>();
+        Handler.onItemGenerated += item => spawnedAt.Add(item.transform.localPosition.x);
         var counts = new List<string>();
         RunUntil(() =>
         {
@@ -61,6 +65,7 @@ public class SceneTests
         var items = UnityEngine.Object.FindObjectsOfType<BasketEntity>();
         Assert.All(items, item => Assert.True(item.transform.localPosition.x >= item.threshold));
         Assert.Equal(Handler.GeneratedEntities.Select(Label), items.Select(Label));
+        Assert.Equal(Enumerable.Repeat(-10f, 10), spawnedAt);
         Assert.Equal(5, Handler.PrefabEntities.Count);
         Assert.All(Handler.GeneratedEntities, entity => Assert.Contains(entity, Handler.PrefabEntities));
     }
