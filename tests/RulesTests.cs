@@ -4,7 +4,6 @@ using Beldator.PlayIt;
 using UnityEngine;
 using Xunit;
 using Goal = Beldator.PlayIt.BasketGameHandler.GoalEvaluation;
-using R = Beldator.PlayIt.BasketItemResult;
 
 public class RulesTests
 {
@@ -52,7 +51,7 @@ public class RulesTests
         var (won, handler) = Evaluate(Goal.CountAndPlace, new[] { A, B, C }, new[] { A, C, B });
         Assert.False(won);
         Assert.Equal(20, handler.NumPoints);
-        Assert.Equal(new[] { R.CorrectPlace, R.Empty, R.Empty }, handler.SolvedResults);
+        Assert.Equal(new[] { BasketItemResult.CorrectPlace, BasketItemResult.Empty, BasketItemResult.Empty }, handler.SolvedResults);
     }
 
     [Fact]
@@ -61,14 +60,14 @@ public class RulesTests
         var (won, handler) = Evaluate(Goal.CountOrPlace, new[] { A, B, C }, new[] { A, C, D });
         Assert.True(won);
         Assert.Equal(20 + 15 - 5, handler.NumPoints);
-        Assert.Equal(new[] { R.CorrectPlace, R.CorrectType, R.Wrong }, handler.SolvedResults);
+        Assert.Equal(new[] { BasketItemResult.CorrectPlace, BasketItemResult.CorrectType, BasketItemResult.Wrong }, handler.SolvedResults);
         // an empty slot is wrong only with emptyIsWrong
         handler = Evaluate(Goal.CountOrPlace, new[] { A, B, C }, new[] { A, C, null }).handler;
         Assert.Equal(35, handler.NumPoints);
-        Assert.Equal(new[] { R.CorrectPlace, R.CorrectType, R.Empty }, handler.SolvedResults);
+        Assert.Equal(new[] { BasketItemResult.CorrectPlace, BasketItemResult.CorrectType, BasketItemResult.Empty }, handler.SolvedResults);
         handler = Evaluate(Goal.CountOrPlace, new[] { A, B, C }, new[] { A, C, null }, true).handler;
         Assert.Equal(30, handler.NumPoints);
-        Assert.Equal(new[] { R.CorrectPlace, R.CorrectType, R.Wrong }, handler.SolvedResults);
+        Assert.Equal(new[] { BasketItemResult.CorrectPlace, BasketItemResult.CorrectType, BasketItemResult.Wrong }, handler.SolvedResults);
     }
 
     [Fact]

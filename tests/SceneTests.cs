@@ -11,7 +11,7 @@ using Goal = Beldator.PlayIt.BasketGameHandler.GoalEvaluation;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs, through the example's scene, frame loop and moves.
+/// Each way of playing, through the example's scene, frame loop and moves.
 /// </summary>
 public class SceneTests
 {
