@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const float FrameLength = 0.1f;
+    public const float FrameLength = 0.1f;
 
     private static readonly HashSet<BasketEntity> itemsShown = new HashSet<BasketEntity>();
     private static readonly Dictionary<Text, string> textsShown = new Dictionary<Text, string>();

@@ -23,7 +23,7 @@ public class SceneTests
         for (int frame = 0; !done(); frame++)
         {
             Assert.True(frame < 1000, "timed out");
-            EngineLoop.RunFrame(0.1f);
+            EngineLoop.RunFrame(Program.FrameLength);
         }
     }
 
@@ -60,13 +60,13 @@ public class SceneTests
         Assert.Equal(new[] { "Red_ball", "Blue_cube", "Green_star", "Yellow_duck", "Pink_heart", "Orange_car" },
             ExampleScene.generator.prefabs.Select(Label));
         var shown = counts.Where(c => c != "").Select(int.Parse).Distinct().ToList();
-        Assert.Equal(new[] { 10, 0 }, new[] { shown.First(), shown.Last() });
+        Assert.Equal(new[] { Handler.NumEntities, 0 }, new[] { shown.First(), shown.Last() });
         Assert.Equal(shown.OrderByDescending(n => n), shown);
         var items = UnityEngine.Object.FindObjectsOfType<BasketEntity>();
         Assert.All(items, item => Assert.True(item.transform.localPosition.x >= item.threshold));
         Assert.Equal(Handler.GeneratedEntities.Select(Label), items.Select(Label));
-        Assert.Equal(Enumerable.Repeat(-10f, 10), spawnedAt);
-        Assert.Equal(5, Handler.PrefabEntities.Count);
+        Assert.Equal(Enumerable.Repeat(-10f, Handler.NumEntities), spawnedAt);
+        Assert.Equal(Handler.maxTypesForGeneration, Handler.PrefabEntities.Count);
         Assert.All(Handler.GeneratedEntities, entity => Assert.Contains(entity, Handler.PrefabEntities));
     }
 
@@ -85,12 +85,12 @@ public class SceneTests
         Assert.Equal(new[] { panel[1] }, Handler.SolvedEntities);
         Assert.Equal(Gui.buttonPrefabQueue.transform.localPosition.y, Gui.panelQueue.GetChild(0).localPosition.y);
         Assert.Equal("1/10", Gui.stateText.text);
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < Handler.NumEntities; i++)
         {
             PlayerMoves.Apply("click " + Label(panel[2]));
         }
-        Assert.Equal(10, Handler.SolvedEntities.Count);
-        Assert.Equal(10, Gui.panelQueue.childCount);
+        Assert.Equal(Handler.NumEntities, Handler.SolvedEntities.Count);
+        Assert.Equal(Handler.NumEntities, Gui.panelQueue.childCount);
         Assert.Equal("10/10", Gui.stateText.text);
     }
 
@@ -139,7 +139,7 @@ public class SceneTests
             PlayerMoves.Apply("click " + Label(entity));
         }
         PlayerMoves.Apply("check");
-        Assert.True(Handler.NumEntitiesSolved < 10);
+        Assert.True(Handler.NumEntitiesSolved < Handler.NumEntities);
         Assert.Equal("LOST! [" + Handler.NumEntitiesSolved + "/10]", Gui.stateText.text);
     }
 
